@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MyAds : MonoBehaviour {
+
+	public static bool showAd;
+}
