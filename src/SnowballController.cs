@@ -43,7 +43,7 @@ public class SnowballController : MonoBehaviour
         // Depth is the negated y, so this assumes downward is negative y. At most one milestone is
         // crossed per frame.
         if (-transform.position.y > speedMilestoneCount) {
-            // Each gap grows, e.g. milestone 10 and multiplier 1.5: thresholds at 10, 25, 47.5.
+            // Each gap grows, e.g. milestone 10 and multiplier 1.5: thresholds at 10, 20, 35.
             speedMilestoneCount += speedMilestone;
 
             speedMilestone = speedMilestone * speedMultiplier;
