@@ -20,7 +20,7 @@ public static class Program {
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
 			if (Command (line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries))) {
-				Console.WriteLine (Screen ());
+				Console.WriteLine (Shown ());
 			} else {
 				Console.WriteLine (Usage);
 			}
@@ -51,7 +51,7 @@ public static class Program {
 		return true;
 	}
 
-	static string Screen () {
+	static string Shown () {
 		string shown = "frame " + Engine.frame + " | " + SceneManager.activeScene;
 		GameObject player = GameObject.Find ("Player");
 		if (player == null) {

@@ -11,7 +11,7 @@ namespace UnityEngine {
 
 		public static List<GameObject> objects = new List<GameObject> ();
 		public static int frame;
-		public static double time;
+		internal static double time;
 
 		public static void Step () {
 			frame++;
@@ -36,7 +36,7 @@ namespace UnityEngine {
 		}
 
 		// The components of type T on the active objects of the scene, as they stand now.
-		public static List<T> Live<T> () where T : Component {
+		internal static List<T> Live<T> () where T : Component {
 			List<T> found = new List<T> ();
 			foreach (GameObject gameObject in objects) {
 				if (gameObject.activeSelf) {
@@ -203,8 +203,9 @@ namespace UnityEngine {
 		}
 
 		internal void ResumeCoroutines () {
-			List<KeyValuePair<IEnumerator, double>> due = waiting.FindAll (w => w.Value <= Engine.time + 1e-9);
-			waiting.RemoveAll (w => w.Value <= Engine.time + 1e-9);
+			System.Predicate<KeyValuePair<IEnumerator, double>> isDue = w => w.Value <= Engine.time + 1e-9;
+			List<KeyValuePair<IEnumerator, double>> due = waiting.FindAll (isDue);
+			waiting.RemoveAll (isDue);
 			foreach (KeyValuePair<IEnumerator, double> routine in due) {
 				StartCoroutine (routine.Key);
 			}
