@@ -45,6 +45,11 @@ public class PlayerController : MonoBehaviour {
 		// frame's grounded state.
 		grounded = Physics2D.OverlapCircle (groundCheck.position, groundCheckRadius, whatIsGround);
 
+		if (Input.GetKeyUp (KeyCode.RightArrow) || Input.GetKeyUp (KeyCode.LeftArrow)) 
+		{
+			StopMoving (0f);
+		}
+
 		if (Input.GetKey (KeyCode.RightArrow)) 
 		{
 			StartMoving (1f);
@@ -155,7 +160,7 @@ public class PlayerController : MonoBehaviour {
 		touch = true;
 		hInput = input;
 		// The walk sound starts only when the player is grounded and muted is 0.
-		if(grounded && theGameManager.muted == 0)
+		if(grounded && theGameManager.muted == 0 && !walkSound.isPlaying)
 		{
 			walkSound.Play ();
 		}

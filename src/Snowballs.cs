@@ -32,7 +32,7 @@ public class Snowballs : MonoBehaviour {
 
 		// The interval is counted in frames, so its length depends on frame rate. For example, 300
 		// frames is 5 s at 60 fps.
-		if (timer % 300 == 0) {
+		if (SnowballStart.counting && timer % 300 == 0) {
 			
 			GenerateAmount ();
 			GenerateSpawn ();

@@ -76,12 +76,18 @@ public class GameTests : IDisposable {
 		Assert.Equal (1f, body.transform.localScale.x);
 		Assert.Equal (1f, animator.GetFloat ("Speed"));
 		Assert.Equal (!muted, Get<AudioSource> ("WalkSound").isPlaying);
+		Assert.Equal (muted ? 0 : 1, AudioSource.played.FindAll (s => s.gameObject.name == "WalkSound").Count);
 
 		Input.keys.Clear ();
 		Input.keys.Add (KeyCode.LeftArrow);
 		Run (10);
 		Assert.Equal (-3f, body.velocity.x);
 		Assert.Equal (-1f, body.transform.localScale.x);
+
+		Input.keys.Clear ();
+		Run (2);
+		Assert.Equal (0f, body.velocity.x);
+		Assert.False (Get<AudioSource> ("WalkSound").isPlaying);
 	}
 
 	[Fact]
@@ -225,6 +231,11 @@ public class GameTests : IDisposable {
 		Run (1);
 		Assert.Equal (0, Alerts ());
 		Assert.InRange (Engine.objects.FindAll (o => o.name == "Snowball(Clone)").Count, alerts, 2);
+
+		Scenes.Load ("Game", false);
+		Get<PauseMenu> ("PauseMenu").counting = false;
+		Run (5);
+		Assert.Equal (0, Alerts ());
 
 		Scenes.Load ("Game", false);
 		Run (150);

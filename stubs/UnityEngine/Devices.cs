@@ -19,6 +19,8 @@ namespace UnityEngine {
 	public static class Input {
 
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode> ();
+		// The keys held at the end of the last frame: one let go since then reads as up for a frame.
+		internal static HashSet<KeyCode> lastKeys = new HashSet<KeyCode> ();
 		public static List<Touch> touches = new List<Touch> ();
 
 		public static int touchCount {
@@ -27,6 +29,10 @@ namespace UnityEngine {
 
 		public static bool GetKey (KeyCode key) {
 			return keys.Contains (key);
+		}
+
+		public static bool GetKeyUp (KeyCode key) {
+			return lastKeys.Contains (key) && !keys.Contains (key);
 		}
 
 		public static Touch GetTouch (int index) {

@@ -33,6 +33,7 @@ namespace UnityEngine {
 					behaviour.ResumeCoroutines ();
 				}
 			}
+			Input.lastKeys = new HashSet<KeyCode> (Input.keys);
 		}
 
 		// The components of type T on the active objects of the scene, as they stand now.
