@@ -17,7 +17,7 @@ public class SnowballController : MonoBehaviour
     private float speedMilestoneCountStore;
 
     //Death sound
-    private float num;
+    private float deathSoundRoll;
 
     public GameManager theGameManager;
 
@@ -65,13 +65,13 @@ public class SnowballController : MonoBehaviour
             speedMilestone = speedMilestoneStore;
 
             // Range over floats here includes both 0 and 100.
-            num = Random.Range(0f, 100f);
+            deathSoundRoll = Random.Range(0f, 100f);
 
             if (theGameManager.muted == 0) {
                 // Boundary values 33 to 66 fall to sound 3, giving roughly equal thirds.
-                if (num < 33f) {
+                if (deathSoundRoll < 33f) {
                     deathSound1.Play();
-                } else if (num > 66f) {
+                } else if (deathSoundRoll > 66f) {
                     deathSound2.Play();
                 } else {
                     deathSound3.Play();
